@@ -27,12 +27,14 @@ namespace Licensing
 			if (isCacheLoaded) return new EmbeddedLicense(this, "");
 			isCacheLoaded = true;
 			object lockObject;
-			// LicenseLock serializes validations; isCacheLoaded is cleared only after
-			// ValidateLicense returns normally, inside the lock.
+			// LicenseLock serializes validations; isCacheLoaded is cleared inside the lock once
+			// ValidateLicense ends, also when it refuses with an exception.
 			lock (lockObject = LicenseLock) {
-				License license = ValidateLicense(context, type, instance, allowExceptions, false, false, false, "", "", null, false, false, false);
-				isCacheLoaded = false;
-				return license;
+				try {
+					return ValidateLicense(context, type, instance, allowExceptions, false, false, false, "", "", null, false, false, false);
+				} finally {
+					isCacheLoaded = false;
+				}
 			}
 		}
 		/// <summary>
@@ -362,6 +364,7 @@ namespace Licensing
 		}
 		internal static void DebugWrite(string message)
 		{
+			Console.Error.WriteLine(message);
 		}
 		/// <summary>
 		/// The result is cached in a static field after the first success; an exception returns ""
