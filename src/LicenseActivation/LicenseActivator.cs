@@ -22,10 +22,10 @@ namespace LicenseActivation
 
         public static string DeactivateLicense()
         {
-            lock (Licensing.EmbeddedLicenseProvider.SyncRoot)
+            lock (Licensing.EmbeddedLicenseProvider.LicenseLock)
             {
                 ActivationResult = "";
-                new Licensing.EmbeddedLicenseProvider().InvokeLicenseOperation(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, true, false, ResourceStrings.FeatureGate.GetString(17886), ResourceStrings.FeatureGate.GetString(17916), null, false, false, false);
+                new Licensing.EmbeddedLicenseProvider().ValidateLicense(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, true, false, ResourceStrings.FeatureGate.GetString(17886), ResourceStrings.FeatureGate.GetString(17916), null, false, false, false);
                 LicenseServices.LicenseNotifier.GetInstance().NotifyStatusChanged(IntelliLock.Licensing.LicenseStatus.Deactivated);
                 LicenseServices.LicenseNotifier.GetInstance().NotifyStatusListeners(IntelliLock.Licensing.LicenseStatus.Deactivated);
                 LicenseServices.LicenseNotifier.GetInstance().NotifyStatusHandlers(IntelliLock.Licensing.LicenseStatus.Deactivated);
@@ -35,10 +35,10 @@ namespace LicenseActivation
 
         public static string ActivateLicenseWithOptions(bool e, bool t, bool u, bool v, bool w, bool x)
         {
-            lock (Licensing.EmbeddedLicenseProvider.SyncRoot)
+            lock (Licensing.EmbeddedLicenseProvider.LicenseLock)
             {
                 ActivationResult = "";
-                new Licensing.EmbeddedLicenseProvider().InvokeLicenseOperation(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, true, false, Licensing.EmbeddedLicenseProvider.BuildActivationOptions(e, t, u, v, w, x), ResourceStrings.FeatureGate.GetString(17946), null, false, false, false);
+                new Licensing.EmbeddedLicenseProvider().ValidateLicense(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, true, false, Licensing.EmbeddedLicenseProvider.BuildActivationOptions(e, t, u, v, w, x), ResourceStrings.FeatureGate.GetString(17946), null, false, false, false);
                 LicenseServices.LicenseNotifier.GetInstance().NotifyStatusChanged(IntelliLock.Licensing.LicenseStatus.Deactivated);
                 LicenseServices.LicenseNotifier.GetInstance().NotifyStatusListeners(IntelliLock.Licensing.LicenseStatus.Deactivated);
                 LicenseServices.LicenseNotifier.GetInstance().NotifyStatusHandlers(IntelliLock.Licensing.LicenseStatus.Deactivated);
@@ -48,9 +48,9 @@ namespace LicenseActivation
 
         public static bool ReactivateLicense(string e)
         {
-            lock (Licensing.EmbeddedLicenseProvider.SyncRoot)
+            lock (Licensing.EmbeddedLicenseProvider.LicenseLock)
             {
-                if (new Licensing.EmbeddedLicenseProvider().InvokeLicenseOperation(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, false, true, e, ResourceStrings.FeatureGate.GetString(17976), null, false, false, false) != null)
+                if (new Licensing.EmbeddedLicenseProvider().ValidateLicense(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, false, true, e, ResourceStrings.FeatureGate.GetString(17976), null, false, false, false) != null)
                 {
                     LicenseServices.LicenseNotifier.GetInstance().NotifyStatusChanged(IntelliLock.Licensing.LicenseStatus.Reactivated);
                     LicenseServices.LicenseNotifier.GetInstance().NotifyStatusListeners(IntelliLock.Licensing.LicenseStatus.Reactivated);

@@ -9,9 +9,9 @@ namespace LicenseVerification
     {
         public static bool HasLicenseData(byte[] e)
         {
-            lock (Licensing.EmbeddedLicenseProvider.SyncRoot)
+            lock (Licensing.EmbeddedLicenseProvider.LicenseLock)
             {
-                if (new Licensing.EmbeddedLicenseProvider().InvokeLicenseOperation(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, false, false, ResourceStrings.FeatureGate.GetString(18006), ResourceStrings.FeatureGate.GetString(18128), e, false, true, false) != null)
+                if (new Licensing.EmbeddedLicenseProvider().ValidateLicense(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, false, false, ResourceStrings.FeatureGate.GetString(18006), ResourceStrings.FeatureGate.GetString(18128), e, false, true, false) != null)
                     return true;
                 return false;
             }
@@ -22,9 +22,9 @@ namespace LicenseVerification
         public static byte[] LoadLicenseData(byte[] e)
         {
             LicenseBytes = new byte[0];
-            lock (Licensing.EmbeddedLicenseProvider.SyncRoot)
+            lock (Licensing.EmbeddedLicenseProvider.LicenseLock)
             {
-                new Licensing.EmbeddedLicenseProvider().InvokeLicenseOperation(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, false, false, ResourceStrings.FeatureGate.GetString(18006), ResourceStrings.FeatureGate.GetString(18128), e, false, false, true);
+                new Licensing.EmbeddedLicenseProvider().ValidateLicense(null, System.Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554484)), null, true, false, false, false, ResourceStrings.FeatureGate.GetString(18006), ResourceStrings.FeatureGate.GetString(18128), e, false, false, true);
             }
             return LicenseBytes;
         }

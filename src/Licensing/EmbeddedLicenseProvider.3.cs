@@ -15,7 +15,6 @@ using System.Windows.Forms;
 
 namespace Licensing
 {
-	[System.ComponentModel.DesignTimeVisible(false)]
 	internal partial class EmbeddedLicenseProvider : LicenseProvider
 	{
 		/// <summary>
@@ -38,7 +37,7 @@ namespace Licensing
 				if (includePart1)
 				{
 					byte[] hash1 = md5.ComputeHash(Encoding.Unicode.GetBytes(
-						GetIdentifierSource1()));
+						GetFingerprintSource5()));
 					// This assignment replaces the empty id instead of appending to it, so part 1,
 					// or its fixed replacement, always starts the result.
 					id = hash1[3].ToString(ResourceStrings.FeatureGate
@@ -52,7 +51,7 @@ namespace Licensing
 				if (includePart2)
 				{
 					byte[] hash2 = md5.ComputeHash(Encoding.Unicode.GetBytes(
-						GetIdentifierSource2()));
+						GetFingerprintSource1()));
 					id = id + hash2[3].ToString(ResourceStrings.FeatureGate
 						.GetString(8028));
 					id = id + hash2[11].ToString(ResourceStrings.FeatureGate
@@ -73,7 +72,7 @@ namespace Licensing
 				if (includePart3)
 				{
 					byte[] hash3 = md5.ComputeHash(Encoding.Unicode.GetBytes(
-						GetIdentifierSource3()));
+						GetFingerprintSource2()));
 					id = id + hash3[3].ToString(ResourceStrings.FeatureGate
 						.GetString(8072));
 					id = id + hash3[11].ToString(ResourceStrings.FeatureGate
@@ -94,7 +93,7 @@ namespace Licensing
 				if (includePart4)
 				{
 					byte[] hash4 = md5.ComputeHash(Encoding.Unicode.GetBytes(
-						GetIdentifierSource4()));
+						GetFingerprintSource3()));
 					id = id + hash4[3].ToString(ResourceStrings.FeatureGate
 						.GetString(8116));
 					id = id + hash4[11].ToString(ResourceStrings.FeatureGate
@@ -113,7 +112,7 @@ namespace Licensing
 				if (includePart5)
 				{
 					byte[] hash5 = md5.ComputeHash(Encoding.Unicode.GetBytes(
-						GetIdentifierSource5()));
+						GetFingerprintSource4()));
 					id = id + hash5[3].ToString(ResourceStrings.FeatureGate
 						.GetString(8160));
 					id = id + hash5[11].ToString(ResourceStrings.FeatureGate
@@ -134,7 +133,7 @@ namespace Licensing
 				if (includePart6)
 				{
 					byte[] hash6 = md5.ComputeHash(Encoding.Unicode.GetBytes(
-						GetIdentifierSource6()));
+						GetFingerprintSource6()));
 					id = id + hash6[3].ToString(ResourceStrings.FeatureGate
 						.GetString(8204));
 					id = id + hash6[11].ToString(ResourceStrings.FeatureGate

@@ -35,41 +35,41 @@ namespace Licensing
 			/// </summary>
 			static LicenseConstants()
 			{
-				Bootstrap.Initializer.SLV0fFIsptsZtjvFft17();
-				epVobur93 = ResourceStrings.FeatureGate.eEjmUPYFR(9722);
-				ValidateMethodName = ResourceStrings.FeatureGate.eEjmUPYFR(9772);
-				ResolveKeyMethodName = ResourceStrings.FeatureGate.eEjmUPYFR(9788);
-				StoreKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(9826);
-				SavedKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(9858);
-				CurrentDomainName = ResourceStrings.FeatureGate.eEjmUPYFR(9896);
-				AssembliesMethodName = ResourceStrings.FeatureGate.eEjmUPYFR(9938);
-				UsageModeName = ResourceStrings.FeatureGate.eEjmUPYFR(9980);
-				SavedLicenseKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10018);
-				ContextTypeName = ResourceStrings.FeatureGate.eEjmUPYFR(10056);
-				ListAddName = ResourceStrings.FeatureGate.eEjmUPYFR(10102);
-				ListIndexName = ResourceStrings.FeatureGate.eEjmUPYFR(10136);
-				ProcessNameField = ResourceStrings.FeatureGate.eEjmUPYFR(10198);
-				e71iB4udp = ResourceStrings.FeatureGate.eEjmUPYFR(10230);
-				EncryptorName = ResourceStrings.FeatureGate.eEjmUPYFR(10256);
-				EncodingName = ResourceStrings.FeatureGate.eEjmUPYFR(10286);
-				StreamWriteName = ResourceStrings.FeatureGate.eEjmUPYFR(10310);
-				StreamCloseName = ResourceStrings.FeatureGate.eEjmUPYFR(10348);
-				BaseDirectoryName = ResourceStrings.FeatureGate.eEjmUPYFR(10380);
-				DirectoryExistsName = ResourceStrings.FeatureGate.eEjmUPYFR(10422);
-				StoredPathName = ResourceStrings.FeatureGate.eEjmUPYFR(10458);
-				ResourceNamesName = ResourceStrings.FeatureGate.eEjmUPYFR(10496);
-				AssemblyNameField = ResourceStrings.FeatureGate.eEjmUPYFR(10530);
-				ewm3Huacd = ResourceStrings.FeatureGate.eEjmUPYFR(10566);
-				ProcessWindowName = ResourceStrings.FeatureGate.eEjmUPYFR(10594);
-				FlagsBuilderName = ResourceStrings.FeatureGate.eEjmUPYFR(10600);
-				esbsFRyuG = ResourceStrings.FeatureGate.eEjmUPYFR(10606);
-				ConfigName = ResourceStrings.FeatureGate.eEjmUPYFR(10612);
-				CacheKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10618);
-				TempKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10624);
-				LogKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10630);
-				HostKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10636);
-				ServerKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10642);
-				UserKeyName = ResourceStrings.FeatureGate.eEjmUPYFR(10650);
+				Bootstrap.Initializer.Initialize();
+				epVobur93 = ResourceStrings.FeatureGate.GetString(9722);
+				ValidateMethodName = ResourceStrings.FeatureGate.GetString(9772);
+				ResolveKeyMethodName = ResourceStrings.FeatureGate.GetString(9788);
+				StoreKeyName = ResourceStrings.FeatureGate.GetString(9826);
+				SavedKeyName = ResourceStrings.FeatureGate.GetString(9858);
+				CurrentDomainName = ResourceStrings.FeatureGate.GetString(9896);
+				AssembliesMethodName = ResourceStrings.FeatureGate.GetString(9938);
+				UsageModeName = ResourceStrings.FeatureGate.GetString(9980);
+				SavedLicenseKeyName = ResourceStrings.FeatureGate.GetString(10018);
+				ContextTypeName = ResourceStrings.FeatureGate.GetString(10056);
+				ListAddName = ResourceStrings.FeatureGate.GetString(10102);
+				ListIndexName = ResourceStrings.FeatureGate.GetString(10136);
+				ProcessNameField = ResourceStrings.FeatureGate.GetString(10198);
+				e71iB4udp = ResourceStrings.FeatureGate.GetString(10230);
+				EncryptorName = ResourceStrings.FeatureGate.GetString(10256);
+				EncodingName = ResourceStrings.FeatureGate.GetString(10286);
+				StreamWriteName = ResourceStrings.FeatureGate.GetString(10310);
+				StreamCloseName = ResourceStrings.FeatureGate.GetString(10348);
+				BaseDirectoryName = ResourceStrings.FeatureGate.GetString(10380);
+				DirectoryExistsName = ResourceStrings.FeatureGate.GetString(10422);
+				StoredPathName = ResourceStrings.FeatureGate.GetString(10458);
+				ResourceNamesName = ResourceStrings.FeatureGate.GetString(10496);
+				AssemblyNameField = ResourceStrings.FeatureGate.GetString(10530);
+				ewm3Huacd = ResourceStrings.FeatureGate.GetString(10566);
+				ProcessWindowName = ResourceStrings.FeatureGate.GetString(10594);
+				FlagsBuilderName = ResourceStrings.FeatureGate.GetString(10600);
+				esbsFRyuG = ResourceStrings.FeatureGate.GetString(10606);
+				ConfigName = ResourceStrings.FeatureGate.GetString(10612);
+				CacheKeyName = ResourceStrings.FeatureGate.GetString(10618);
+				TempKeyName = ResourceStrings.FeatureGate.GetString(10624);
+				LogKeyName = ResourceStrings.FeatureGate.GetString(10630);
+				HostKeyName = ResourceStrings.FeatureGate.GetString(10636);
+				ServerKeyName = ResourceStrings.FeatureGate.GetString(10642);
+				UserKeyName = ResourceStrings.FeatureGate.GetString(10650);
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace Licensing
 
 			public LicenseData2()
 			{
-				Bootstrap.Initializer.SLV0fFIsptsZtjvFft17();
+				Bootstrap.Initializer.Initialize();
 				// Built from year, month and day only, so the time is midnight. This matches what
 				// ParseDate yields after a round trip.
 				StartDate = new DateTime((DateTime.Now).Year, (DateTime.Now).Month, (DateTime.Now).Day);
@@ -233,7 +233,7 @@ namespace Licensing
 			/// </summary>
 			internal bool IsReservedValue(string e)
 			{
-				if (e == ResourceStrings.FeatureGate.eEjmUPYFR(10656))
+				if (e == ResourceStrings.FeatureGate.GetString(10656))
 				{
 					return true;
 				}
@@ -318,7 +318,7 @@ namespace Licensing
 			{
 				if (buffer.Length > 0)
 				{
-					buffer += ResourceStrings.FeatureGate.eEjmUPYFR(10662);
+					buffer += ResourceStrings.FeatureGate.GetString(10662);
 				}
 				buffer += e;
 			}
@@ -331,7 +331,7 @@ namespace Licensing
 			/// </summary>
 			internal void AppendValue(object e)
 			{
-				buffer += ResourceStrings.FeatureGate.eEjmUPYFR(10668);
+				buffer += ResourceStrings.FeatureGate.GetString(10668);
 				if (e is int)
 				{
 					buffer += (((int)e).ToString());
@@ -339,7 +339,7 @@ namespace Licensing
 				}
 				if (e is DateTime)
 				{
-					buffer += (((DateTime)e).Year.ToString(ResourceStrings.FeatureGate.eEjmUPYFR(10674)) + ((DateTime)e).Month.ToString(ResourceStrings.FeatureGate.eEjmUPYFR(10682)) + ((DateTime)e).Day.ToString(ResourceStrings.FeatureGate.eEjmUPYFR(10690)));
+					buffer += (((DateTime)e).Year.ToString(ResourceStrings.FeatureGate.GetString(10674)) + ((DateTime)e).Month.ToString(ResourceStrings.FeatureGate.GetString(10682)) + ((DateTime)e).Day.ToString(ResourceStrings.FeatureGate.GetString(10690)));
 					return;
 				}
 				if (e is ulong)
@@ -352,7 +352,7 @@ namespace Licensing
 					buffer += (e.ToString());
 					return;
 				}
-				throw (new Exception(ResourceStrings.FeatureGate.eEjmUPYFR(10698)));
+				throw (new Exception(ResourceStrings.FeatureGate.GetString(10698)));
 			}
 
 		}
@@ -405,7 +405,7 @@ namespace Licensing
 
 			internal bool Flag15;
 
-			internal string Text4 = ResourceStrings.FeatureGate.eEjmUPYFR(10734);
+			internal string Text4 = ResourceStrings.FeatureGate.GetString(10734);
 
 			/// <summary>
 			/// Reading LicenseConstants here runs its static constructor first, so this name is
@@ -474,25 +474,25 @@ namespace Licensing
 
 			internal bool Flag36;
 
-			internal string Text6 = ResourceStrings.FeatureGate.eEjmUPYFR(10752);
+			internal string Text6 = ResourceStrings.FeatureGate.GetString(10752);
 
-			internal string Text7 = ResourceStrings.FeatureGate.eEjmUPYFR(11064);
+			internal string Text7 = ResourceStrings.FeatureGate.GetString(11064);
 
-			internal string Text8 = ResourceStrings.FeatureGate.eEjmUPYFR(11286);
+			internal string Text8 = ResourceStrings.FeatureGate.GetString(11286);
 
-			internal string Text9 = ResourceStrings.FeatureGate.eEjmUPYFR(11714);
+			internal string Text9 = ResourceStrings.FeatureGate.GetString(11714);
 
-			internal string Text10 = ResourceStrings.FeatureGate.eEjmUPYFR(11984);
+			internal string Text10 = ResourceStrings.FeatureGate.GetString(11984);
 
-			internal string Text11 = ResourceStrings.FeatureGate.eEjmUPYFR(12158);
+			internal string Text11 = ResourceStrings.FeatureGate.GetString(12158);
 
-			internal string Text12 = ResourceStrings.FeatureGate.eEjmUPYFR(12492);
+			internal string Text12 = ResourceStrings.FeatureGate.GetString(12492);
 
-			internal string Text13 = ResourceStrings.FeatureGate.eEjmUPYFR(12546);
+			internal string Text13 = ResourceStrings.FeatureGate.GetString(12546);
 
 			internal string Text14 = "";
 
-			internal string Text15 = ResourceStrings.FeatureGate.eEjmUPYFR(12708);
+			internal string Text15 = ResourceStrings.FeatureGate.GetString(12708);
 
 			internal Hashtable Table = new Hashtable();
 
@@ -502,7 +502,7 @@ namespace Licensing
 
 			public ChecksumVerifier()
 			{
-				Bootstrap.Initializer.SLV0fFIsptsZtjvFft17();
+				Bootstrap.Initializer.Initialize();
 			}
 
 			/// <summary>
@@ -524,7 +524,7 @@ namespace Licensing
 					byte[] w = u.ReadBytes((int)t.Length - 4 - v.Length);
 					u.Close();
 					// Returns true only when that call returns true.
-					if (EmbeddedLicenseProvider.eChRbxBo1(EmbeddedLicenseProvider.e9rLudLMY(ResourceStrings.FeatureGate.eEjmUPYFR(12730)), w, v))
+					if (EmbeddedLicenseProvider.eChRbxBo1(EmbeddedLicenseProvider.e9rLudLMY(ResourceStrings.FeatureGate.GetString(12730)), w, v))
 						return true;
 					return false;
 				}

@@ -21,7 +21,7 @@ namespace Licensing
     /// being internal it is reachable only from its own assembly.
     /// </summary>
     [DesignTimeVisible(false),]
-    internal class EmbeddedLicenseProvider : System.ComponentModel.LicenseProvider
+    internal partial class EmbeddedLicenseProvider : System.ComponentModel.LicenseProvider
     {
         // Fields
         private const double DoubleScale = 4.656612873077393E-10;
@@ -42,7 +42,6 @@ namespace Licensing
         /// or false until something assigns them.
         /// </summary>
         internal static object LicenseLock;
-        internal static object CachedInstance;
         private static System.Collections.SortedList LicenseCache;
         private static System.Collections.SortedList KeyCache;
         private static bool isCacheLoaded;

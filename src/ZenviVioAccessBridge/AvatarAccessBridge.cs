@@ -6,20 +6,14 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using Automation.Core.TaskModel;
-using Automation.Core.ObjectModel;
 using Automation.Core.CommonFiles.Avatar;
-using Automation.Core.TaskCreator;
 using Automation.Core.TaskModel.WindowModel;
-using Automation.Core.ScriptModel;
-using Automation.Core.TaskRunner;
 using Automation.Core.Common;
 using System.Resources;
 using Automation.ObjectModel;
 
 using Automation.ObjectAccessibility;
 using Automation.Common.Configuration;
-using Automation.Core.ScriptModel.TasksModel;
-using Automation.Core.Common.OutlookUtilities;
 using System.Management;
 using System.Security.Cryptography;
 using Automation.Common;
@@ -139,7 +133,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("CreateWindowAvatar(): " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("CreateWindowAvatar(): " + e.Message);
                 commonMethods.LogInfoToFile("CreateWindowAvatar(): " + e.Message);
                 this.errorText = e.Message;
             }
@@ -203,7 +197,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("CreateObjectAvatar(): " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("CreateObjectAvatar(): " + e.Message);
                 commonMethods.LogInfoToFile("CreateObjectAvatar(): " + e.Message);
                 this.errorText = e.Message;
             }
@@ -400,7 +394,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception e)
                 {
-                    Diagnostics.FileLogger.LogErrorMessage("GetAAObjectNodeFromXY() : " + e.Message);
+                    Diagnostics.FileLogger.WriteToLogFile("GetAAObjectNodeFromXY() : " + e.Message);
                     this.errorText = e.Message;
                     NameIDDict = null;
                 }
@@ -447,7 +441,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception e)
                 {
-                    Diagnostics.FileLogger.LogErrorMessage("GetFirstChildFromAvatar() : " + e.Message);
+                    Diagnostics.FileLogger.WriteToLogFile("GetFirstChildFromAvatar() : " + e.Message);
                     this.errorText = e.Message;
                     Log.Write(Log.Modules.AVATAR_ACCESS_BRIDGE, Log.LogTypes.ERROR, "Exception occurred while getting the first child.", string.Empty, e);
                     Log.Write(Log.Modules.Framework, Log.LogTypes.ERROR, "Exception occurred while getting the first child.", string.Empty, e);
@@ -501,7 +495,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("GetAvatarInfoFromID() : " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("GetAvatarInfoFromID() : " + e.Message);
                 Log.Write(Log.Modules.AVATAR_ACCESS_BRIDGE, Log.LogTypes.ERROR, "Exception occurred while getting the avatar info fro avatar id.", string.Empty, e);
                 Log.Write(Log.Modules.Framework, Log.LogTypes.ERROR, "Exception occurred while getting the avatar info fro avatar id.", string.Empty, e);
                 avatarInfo = null;
@@ -533,7 +527,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("GetAvatarInfoFromAvatar() : " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("GetAvatarInfoFromAvatar() : " + e.Message);
                 Log.Write(Log.Modules.AVATAR_ACCESS_BRIDGE, Log.LogTypes.ERROR, "Exception occurred while getting the avatar info fro avatar.", string.Empty, e);
                 Log.Write(Log.Modules.Framework, Log.LogTypes.ERROR, "Exception occurred while getting the avatar info fro avatar.", string.Empty, e);
                 avatarInfo = null;
@@ -715,7 +709,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception e)
                 {
-                    Diagnostics.FileLogger.LogErrorMessage("SaveAAObjectNodeToAvatar() : " + e.Message);
+                    Diagnostics.FileLogger.WriteToLogFile("SaveAAObjectNodeToAvatar() : " + e.Message);
                     this.errorText = e.Message;
                 }
             }
@@ -788,7 +782,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception e)
                 {
-                    Diagnostics.FileLogger.LogErrorMessage("TransfarAvatarAndSaveToFile() : " + e.Message);
+                    Diagnostics.FileLogger.WriteToLogFile("TransfarAvatarAndSaveToFile() : " + e.Message);
                     this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_SAVE_SAVE_FAILED);
                     this.errorText = e.Message;
                 }
@@ -845,7 +839,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception e)
                 {
-                    Diagnostics.FileLogger.LogErrorMessage("TransfarAvatarAndSaveToFile() : " + e.Message);
+                    Diagnostics.FileLogger.WriteToLogFile("TransfarAvatarAndSaveToFile() : " + e.Message);
                     this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_SAVE_SAVE_FAILED);
                     this.errorText = e.Message;
                 }
@@ -979,7 +973,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("ImportAvatars() : " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("ImportAvatars() : " + e.Message);
                 this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_IMPORT_FAILED);
                 this.errorText = e.Message;
                 commonMethods.LogInfoToFile(this.errorText);
@@ -1118,7 +1112,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("ImportAvatars() : " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("ImportAvatars() : " + e.Message);
                 this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_IMPORT_FAILED);
                 this.errorText = e.Message;
                 commonMethods.LogInfoToFile(this.errorText);
@@ -1171,7 +1165,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("ExportAvatars() : " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("ExportAvatars() : " + e.Message);
                 this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_EXPORT_FAILED);
                 this.errorText = e.Message;
             }
@@ -1196,7 +1190,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("GetAAObjectNodeFromObjectID() : " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("GetAAObjectNodeFromObjectID() : " + e.Message);
                 this.errorText = e.Message;
             }
 
@@ -1221,7 +1215,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception e)
                 {
-                    Diagnostics.FileLogger.LogErrorMessage("GetAAObjectNodeFromObjectID() : " + e.Message);
+                    Diagnostics.FileLogger.WriteToLogFile("GetAAObjectNodeFromObjectID() : " + e.Message);
                     this.errorText = e.Message;
                 }
             }
@@ -1413,7 +1407,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("CreateZenviVio(): " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("CreateZenviVio(): " + e.Message);
             }
         }
 
@@ -1446,7 +1440,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception e)
             {
-                Diagnostics.FileLogger.LogErrorMessage("CreateZenviVioTree(): " + e.Message);
+                Diagnostics.FileLogger.WriteToLogFile("CreateZenviVioTree(): " + e.Message);
                 Log.Write(Log.Modules.AVATAR_ACCESS_BRIDGE, Log.LogTypes.ERROR, "Exception occurred while creating AA avatar tree.", string.Empty, e);
                 Log.Write(Log.Modules.Framework, Log.LogTypes.ERROR, "Exception occurred while creating AA avatar tree.", string.Empty, e);
                 this.errorText = e.Message;

@@ -112,7 +112,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception exp)
                 {
-                        Diagnostics.FileLogger.Log(ResourceStrings.FeatureGate.GetString(4518) + exp.Message);
+                        Diagnostics.FileLogger.WriteToLogFile(ResourceStrings.FeatureGate.GetString(4518) + exp.Message);
                 }
             }
         }
@@ -152,7 +152,7 @@ namespace ZenviVioAccessBridge
                 }
                 catch (Exception exp)
                 {
-                        Diagnostics.FileLogger.Log(ResourceStrings.FeatureGate.GetString(4644) + exp.Message);
+                        Diagnostics.FileLogger.WriteToLogFile(ResourceStrings.FeatureGate.GetString(4644) + exp.Message);
                 }
                 GC.WaitForPendingFinalizers();
             }
@@ -199,7 +199,7 @@ namespace ZenviVioAccessBridge
             }
             catch (Exception exp)
             {
-                Diagnostics.FileLogger.Log(ResourceStrings.FeatureGate.GetString(4746) + exp.Message);
+                Diagnostics.FileLogger.WriteToLogFile(ResourceStrings.FeatureGate.GetString(4746) + exp.Message);
             }
             return bmpimgtext;
         }
@@ -213,7 +213,7 @@ namespace ZenviVioAccessBridge
         }
         static CommonMethods()
         {
-            LicenseManager.Validate(Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.Resolve(33554442)));
+            LicenseManager.Validate(Type.GetTypeFromHandle(Licensing2.LicenseTypeHandle.ResolveTypeHandle(33554442)));
         }
     }
 }

@@ -55,7 +55,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception is Occured " + ex.Message);
+				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 			}
 			return text;
 		}
@@ -85,7 +85,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception is Occured " + ex.Message);
+				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 				retAAobjectNode = null;
 			}
 			return text;
@@ -128,7 +128,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception is Occured " + ex.Message);
+				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 			}
 			return result;
 		}
@@ -154,7 +154,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception is Occured " + ex.Message);
+				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 			}
 			return result;
 		}
@@ -217,7 +217,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception is Occured " + ex.Message);
+				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 			}
 			return result;
 		}
@@ -355,7 +355,7 @@ namespace ZenviVioAccessBridge
 				}
 				catch (Exception ex)
 				{
-					FileLogger.WriteErrorLog("Update Avatar Exception is Occured while find Using index " + ex.Message);
+					FileLogger.WriteToLogFile("Update Avatar Exception is Occured while find Using index " + ex.Message);
 					entity.LogInfoToFile("Update Avatar Exception is Occured while find Using index " + ex.Message);
 					result = null;
 				}
@@ -522,7 +522,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception Occured while checking criteria " + ex.Message);
+				FileLogger.WriteToLogFile("Exception Occured while checking criteria " + ex.Message);
 				result = false;
 			}
 			return result;
@@ -630,7 +630,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception is Occured in Getting Avatar Object with X,Y Co-ordinates" + ex.Message);
+				FileLogger.WriteToLogFile("Exception is Occured in Getting Avatar Object with X,Y Co-ordinates" + ex.Message);
 				idNameDict = null;
 			}
 		}
@@ -645,7 +645,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (ArgumentException ex)
 			{
-				FileLogger.WriteErrorLog("Exception Occured in Avatar Convertor" + ex.Message);
+				FileLogger.WriteToLogFile("Exception Occured in Avatar Convertor" + ex.Message);
 				aAOABTechnology.applicationType = AAOABApplicationType.Unknown;
 				return aAOABTechnology;
 			}
@@ -738,7 +738,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception Occured in getting items" + ex.Message);
+				FileLogger.WriteToLogFile("Exception Occured in getting items" + ex.Message);
 				return new List<AAObjectItem>();
 			}
 		}
@@ -776,7 +776,7 @@ namespace ZenviVioAccessBridge
 			}
 			catch (Exception ex)
 			{
-				FileLogger.WriteErrorLog("Exception Occured in Adding items From child to parent " + ex.Message);
+				FileLogger.WriteToLogFile("Exception Occured in Adding items From child to parent " + ex.Message);
 			}
 		}
 	}
