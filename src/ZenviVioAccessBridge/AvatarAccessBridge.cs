@@ -178,7 +178,7 @@ namespace ZenviVioAccessBridge
                         // 2). Transfer nested child properties
                         commonMethods.SetObjectRootNodeChildFromAAObjectNodeItems(rootNode, aaObjectNode);
 
-                        objectID = rootNode.Attributes[AAOABObjectPropertyName.AA_OBJ_ID.ToString()];
+                        objectID = rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
 
                         createAvatar.RootNode = rootNode;
                         avatarID = createAvatar.ID;
@@ -970,6 +970,11 @@ namespace ZenviVioAccessBridge
                     impFile.Close();
                     retValue = true;
                 }
+                else
+                {
+                    this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_IMPORT_FAILED);
+                    this.errorText = "Avatar file not found: " + filePath;
+                }
             }
             catch (Exception e)
             {
@@ -1108,6 +1113,11 @@ namespace ZenviVioAccessBridge
                     }
                     impFile.Close();
                     retValue = true;
+                }
+                else
+                {
+                    this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_IMPORT_FAILED);
+                    this.errorText = "Avatar file not found: " + filePath;
                 }
             }
             catch (Exception e)
@@ -1309,8 +1319,8 @@ namespace ZenviVioAccessBridge
             ZenviVio avatar = new ZenviVio(createAvatar);
 
             // Keep the object id of the existing root node
-            string retObjID = createAvatar.RootNode.Attributes[AAOABObjectPropertyName.AA_OBJ_ID.ToString()];
-            rootNode.Attributes[AAOABObjectPropertyName.AA_OBJ_ID.ToString()] = retObjID;
+            string retObjID = createAvatar.RootNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
+            rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()] = retObjID;
 
             createAvatar.RootNode = rootNode;
             return createAvatar;

@@ -205,6 +205,7 @@ namespace ZenviVioAccessBridge
         }
         public void LogInfoToFile(string msg)
         {
+            Diagnostics.FileLogger.WriteToLogFile(msg);
         }
         public CommonMethods()
         {

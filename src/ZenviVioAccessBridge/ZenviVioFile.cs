@@ -16,6 +16,7 @@ namespace ZenviVioAccessBridge
     {
         private AvatarFile theAvatarFile;
         private List<string> avatars;
+        private string currentAvatarObjectID = string.Empty;
 
         /// <summary>
         /// Contructor to create ZenviVioFile class object with AvatarFile class object. AvatarFile abstracts the avtar file which is related to the Avatar Designer
@@ -324,6 +325,7 @@ namespace ZenviVioAccessBridge
             {
                 FileLogger.WriteToLogFile("ZenviVioFile: IsObjectAvatarWithAAObjectNodePresent: " + e.Message);
             }
+            currentAvatarObjectID = avatarCmdInfo.objectId;
             return isObjectAvatarPresent;
         }
 
@@ -374,7 +376,17 @@ namespace ZenviVioAccessBridge
             {
                 FileLogger.WriteToLogFile("ZenviVioFile: IsObjectAvatarWithAAObjectNodePresent: " + e.Message);
             }
+            currentAvatarObjectID = avatarCmdInfo.objectId;
             return isObjectAvatarPresent;
+        }
+
+        /// <summary>
+        /// Gets the object id that the last IsObjectAvatarWithAAObjectNodePresent search found; empty when none.
+        /// </summary>
+        /// <returns>object id</returns>
+        public string GetCurrentAvatarObjectID()
+        {
+            return currentAvatarObjectID;
         }
 
         /// <summary>
