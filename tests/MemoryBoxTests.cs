@@ -1,0 +1,34 @@
+using Xunit;
+
+namespace ZenviVioAccessBridge.Tests
+{
+    [Collection("Bridge")]
+    public class MemoryBoxTests
+    {
+        // A remembered answer comes without the dialog; were it shown, Cancel would answer it.
+        private static MemoryBoxResult Remembered(MemoryBox box)
+        {
+            using (Dialogs.Answer("btnCancel"))
+                return box.ShowMemoryDialog();
+        }
+
+        [Fact]
+        public void MemoryBoxAsksUntilYesToAllOrNoToAllAndThenRemembers()
+        {
+            using (MemoryBox box = new MemoryBox())
+            {
+                using (Dialogs.Answer("btnYes"))
+                    Assert.Equal(MemoryBoxResult.Yes, box.ShowMemoryDialog("Overwrite the avatar?", "Confirm"));
+                using (Dialogs.Answer("btnYesToAll"))
+                    Assert.Equal(MemoryBoxResult.YesToAll, box.ShowMemoryDialog());
+                Assert.Equal(MemoryBoxResult.Yes, Remembered(box));
+            }
+            using (MemoryBox box = new MemoryBox())
+            {
+                using (Dialogs.Answer("btnNoToAll"))
+                    Assert.Equal(MemoryBoxResult.NoToAll, box.ShowMemoryDialog());
+                Assert.Equal(MemoryBoxResult.No, Remembered(box));
+            }
+        }
+    }
+}
