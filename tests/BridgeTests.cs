@@ -64,6 +64,8 @@ namespace ZenviVioAccessBridge.Tests
                 Assert.Equal("Order entry/colours", avatar.Name);
                 Assert.Equal(new[] { "Red", "Green" }, avatar.RootNode.ChildObjects.Select(c => c.Attributes[AAOABObjectPropertyName.AAOPROPERTY_NAME.ToString()]));
                 Assert.False(scene.Bridge.IsAvatarPresent(avatarId));
+                Assert.True(scene.Bridge.AddAvatarToFile(avatar));
+                Assert.True(scene.Bridge.IsAvatarPresent(avatarId));
             }
         }
 
@@ -159,8 +161,12 @@ namespace ZenviVioAccessBridge.Tests
         {
             using (Scene scene = new Scene())
             {
+                string copy = Path.Combine(scene.Folder, "copy.xml");
                 Assert.True(scene.Bridge.SaveAvatarFile());
-                AvatarAccessBridge loaded = new AvatarAccessBridge(new AvatarFile(scene.File.FilePath));
+                Assert.True(scene.Bridge.SaveAvatarFile(copy));
+                Assert.Equal(File.ReadAllText(scene.File.FilePath), File.ReadAllText(copy));
+                AvatarAccessBridge loaded = new AvatarAccessBridge(new AvatarFile(copy));
+                Assert.Equal("Order entry", loaded.GetAvatarInfoFromAvatar(loaded.GetAvatarFromID(scene.WindowId)).AvatarName);
                 AvatarInfo info = loaded.GetAvatarInfoFromID(scene.ObjectAvatarId);
                 Assert.Equal("Order entry/OK", info.AvatarName);
                 Assert.Equal(Avatar.AvatarTypes.Object, info.AvatarType);
@@ -199,11 +205,13 @@ namespace ZenviVioAccessBridge.Tests
         {
             using (Scene scene = new Scene())
             {
-                string path = Path.Combine(scene.Folder, "other.xml");
-                AvatarFile other = new AvatarFile();
-                Assert.True(scene.Bridge.TransfarAvatarAndSaveToFile(scene.ObjectAvatarId, other, path));
+                string path = Path.Combine(scene.Folder, "other.xml"), copy = Path.Combine(scene.Folder, "copy.xml");
+                AvatarFile other = new AvatarFile { FilePath = path };
+                Assert.True(scene.Bridge.TransfarAvatarAndSaveToFile(scene.ObjectAvatarId, other));
                 Assert.Equal("Order entry/OK", new AvatarFile(path).Avatars.Single().Name);
-                Assert.False(scene.Bridge.TransfarAvatarAndSaveToFile(scene.ObjectAvatarId, other, path));
+                Assert.True(scene.Bridge.TransfarAvatarAndSaveToFile(scene.WindowId, other, copy));
+                Assert.Equal(2, new AvatarFile(copy).Avatars.Count);
+                Assert.False(scene.Bridge.TransfarAvatarAndSaveToFile(scene.ObjectAvatarId, other, copy));
             }
         }
 

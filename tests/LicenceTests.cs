@@ -35,6 +35,10 @@ namespace ZenviVioAccessBridge.Tests
                     Assert.False(LicenseManager.IsValid(typeof(AvatarAccessBridge)));
                 Assert.Equal(LicenseStatus.LicenseFileNotFound, LicenseServices.LicenseNotifier.GetInstance().Status);
                 using (Dialogs.Answer("OK"))
+                    Assert.Throws<LicenseException>(() => LicenseManager.Validate(typeof(CommonMethods)));
+
+                // A refusal leaves no validation under way: the next check refuses too.
+                using (Dialogs.Answer("OK"))
                     Assert.False(LicenseManager.IsValid(typeof(CommonMethods)));
             }
             finally
