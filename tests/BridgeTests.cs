@@ -149,6 +149,11 @@ namespace ZenviVioAccessBridge.Tests
                 Avatar objectAvatar = scene.Bridge.UpdateObjectAvatar(scene.Window, scene.Picture, scene.Read("OK"), scene.Tech, scene.ObjectAvatarId);
                 Assert.Equal(scene.ObjectId, Id(objectAvatar.RootNode));
                 Assert.Equal("OK", scene.Bridge.GetAAObjectNodeFromObjectID(scene.ObjectAvatarId, scene.ObjectId).objNode.Name);
+                Assert.Equal(scene.ObjectAvatarId, scene.Bridge.UpdateObjectAvatar(scene.Window, scene.Picture, null, scene.Tech, scene.ObjectAvatarId).ID);
+
+                // Saving a node answers the avatar saved into, not the one the bridge worked on last.
+                Assert.Same(window, scene.Bridge.SaveAAObjectNodeToAvatar(window, buttonId, scene.Read("OK")));
+                Assert.Equal(scene.WindowId, scene.Bridge.SaveAAObjectNodeToAvatar(scene.WindowId, buttonId, scene.Read("OK")).ID);
 
                 Avatar copy = scene.Bridge.UpdateAvatar(scene.ObjectAvatarId, window);
                 Assert.Equal(scene.WindowId, copy.ID);

@@ -718,7 +718,7 @@ namespace ZenviVioAccessBridge
                 this.errorText = "Avatar object is null. Please pass a valid Avatar object";
             }
 
-            return createAvatar;
+            return avatar;
         }
 
         /// <summary>
@@ -736,7 +736,7 @@ namespace ZenviVioAccessBridge
                 SaveAAObjectNodeToAvatar(avatarToSave, objID, objToSave);
             }
 
-            return createAvatar;
+            return avatarToSave;
         }
 
         /// <summary>
@@ -870,6 +870,7 @@ namespace ZenviVioAccessBridge
             // This value when set to 'true' activates a MemoryBox to overwrite, else the avatar's are just added.
             bool importOverride = false;
             
+            AvatarFile impFile = null;
             try
             {
                 // Set the skipped Ids
@@ -880,7 +881,7 @@ namespace ZenviVioAccessBridge
 
                 if (File.Exists(filePath))
                 {
-                    AvatarFile impFile = new AvatarFile(filePath);
+                    impFile = new AvatarFile(filePath);
 
                     // Get all avatar one by one and perform actions
                     foreach (Avatar av in impFile.Avatars)
@@ -979,6 +980,10 @@ namespace ZenviVioAccessBridge
             catch (Exception e)
             {
                 Diagnostics.FileLogger.WriteToLogFile("ImportAvatars() : " + e.Message);
+                if (impFile != null)
+                {
+                    impFile.Close();
+                }
                 this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_IMPORT_FAILED);
                 this.errorText = e.Message;
                 commonMethods.LogInfoToFile(this.errorText);
@@ -1007,6 +1012,7 @@ namespace ZenviVioAccessBridge
             
             overWriteAvatarIds = new List<string>();
             
+            AvatarFile impFile = null;
             try
             {
                 // Set the skipped Ids
@@ -1017,7 +1023,7 @@ namespace ZenviVioAccessBridge
 
                 if (File.Exists(filePath))
                 {
-                    AvatarFile impFile = new AvatarFile(filePath);
+                    impFile = new AvatarFile(filePath);
                     
                     // Get all avatar one by one and perform actions
                     foreach (Avatar av in impFile.Avatars)
@@ -1123,6 +1129,10 @@ namespace ZenviVioAccessBridge
             catch (Exception e)
             {
                 Diagnostics.FileLogger.WriteToLogFile("ImportAvatars() : " + e.Message);
+                if (impFile != null)
+                {
+                    impFile.Close();
+                }
                 this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_IMPORT_FAILED);
                 this.errorText = e.Message;
                 commonMethods.LogInfoToFile(this.errorText);
@@ -1139,14 +1149,13 @@ namespace ZenviVioAccessBridge
         public bool ExportAvatars(string[] avatarID, string filePath)
         {
             bool retValue = false;
+            AvatarFile avatarFile = null;
             try
             {
                 if (avatarID.Length == 0)
                     return true;
 
                 // Add the avatar file based on the existense
-                AvatarFile avatarFile;
-
                 if (File.Exists(filePath))
                 {
                     avatarFile = new AvatarFile(filePath);
@@ -1176,6 +1185,10 @@ namespace ZenviVioAccessBridge
             catch (Exception e)
             {
                 Diagnostics.FileLogger.WriteToLogFile("ExportAvatars() : " + e.Message);
+                if (avatarFile != null)
+                {
+                    avatarFile.Close();
+                }
                 this.errorCode = CommonLib.GetString(CommonLib._CODE_AVATAR_EXPORT_FAILED);
                 this.errorText = e.Message;
             }
@@ -1300,12 +1313,13 @@ namespace ZenviVioAccessBridge
             createAvatar = avatarAccessFile.GetAvatarFromAvatarID(avatarIDToUpdate);            
             CreateZenviVio(wndStruct, avatarImage, avatarTech, Avatar.AvatarTypes.Object, true);
 
-            // Modify the name for the window object at the time of avatar creation
-            createAvatar.Name = createAvatar.Name + "/" + aaObjectNode.objNode.Name;
             if (aaObjectNode == null)
             {
                 return createAvatar;
             }
+
+            // Modify the name for the window object at the time of avatar creation
+            createAvatar.Name = createAvatar.Name + "/" + aaObjectNode.objNode.Name;
 
             rootNode = new Automation.Core.CommonFiles.Avatar.ObjectNode();
 
