@@ -52,6 +52,14 @@ namespace ZenviVioAccessBridge.Tests
                 Assert.Equal("AAB003", scene.LastErrorCode());
                 Assert.False(scene.Bridge.IsObjectAvatarPresent(new Automation.Core.TaskModel.WindowModel.WindowStructure { Title = "Other" }, scene.Read("OK"), out found));
                 Assert.False(scene.Bridge.IsObjectAvatarPresent(scene.Read("OK"), out found, scene.ObjectAvatarId));
+
+                // Below an object avatar's root an object is found too, but not once it stands at another index among its siblings.
+                scene.Bridge.CreateObjectAvatar(scene.Window, scene.Picture, scene.Read("Order entry"), scene.Tech, true, out string formAvatarId, out string formId);
+                scene.Bridge.UpdateObjectAvatar(scene.Window, scene.Picture, scene.Read("Order entry"), scene.Tech, formAvatarId);
+                Assert.True(scene.Bridge.IsObjectAvatarPresent(scene.Read("nameBox"), out found));
+                Assert.Equal(formAvatarId, found.avatarId);
+                scene.Form.Controls.SetChildIndex(scene.Form.Controls["nameBox"], 0);
+                Assert.False(scene.Bridge.IsObjectAvatarPresent(scene.Read("nameBox"), out found));
             }
         }
 
@@ -89,6 +97,26 @@ namespace ZenviVioAccessBridge.Tests
                 Assert.Equal("Order entry", scene.Bridge.GetFirstChildFromAvatar(scene.WindowId).objNode.Name);
                 Assert.Equal(Id(Child(window, "colours")), scene.Bridge.GetObjectIDFromAAObjectNode(scene.WindowId, scene.Read("colours")));
                 Assert.Equal("", scene.Bridge.GetObjectIDFromAAObjectNode(scene.ObjectAvatarId, scene.Read("colours")));
+            }
+        }
+
+        [Fact]
+        public void EachLookUpOnOneAvatarStandsOnItsOwn()
+        {
+            using (Scene scene = new Scene())
+            {
+                // A look-up below the root, after the root was looked up, leaves the root as it was.
+                Avatar window = scene.Bridge.GetAvatarFromID(scene.WindowId);
+                ZenviVio zenviVio = new ZenviVio(window);
+                Assert.Equal("Order entry", zenviVio.GetAvatarFirstChild().objNode.Name);
+                Assert.Equal("nameBox", zenviVio.GetAAObjectNodeFromObjectID(Id(Child(window, "nameBox"))).objNode.Name);
+                Assert.Equal("Order entry", window.RootNode.Attributes[AAOABObjectPropertyName.Description.ToString()]);
+                Assert.Equal(3, window.RootNode.ChildObjects.Count);
+                // An id or a point where nothing is finds nothing, whatever was found before.
+                Assert.Null(zenviVio.GetAAObjectNodeFromObjectID("no such object"));
+                ZenviVio button = new ZenviVio(scene.Bridge.GetAvatarFromID(scene.ObjectAvatarId));
+                Assert.Equal("OK", button.GetAAObjectNodeListFromXY(30, 30, new Dictionary<string, string>()).objNode.Name);
+                Assert.Null(button.GetAAObjectNodeListFromXY(150, 150, new Dictionary<string, string>()).objNode);
             }
         }
 

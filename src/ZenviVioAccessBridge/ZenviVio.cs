@@ -105,11 +105,11 @@ namespace ZenviVioAccessBridge
 				Rectangle rect = new Rectangle(aAObjectFromObjectID.Left, aAObjectFromObjectID.Top, aAObjectFromObjectID.Width, aAObjectFromObjectID.Height);
 				if (bitmap.Height < rect.Top)
 				{
-					return bitmap;
+					return (Bitmap)bitmap.Clone();
 				}
 				if (bitmap.Width < rect.Left)
 				{
-					return bitmap;
+					return (Bitmap)bitmap.Clone();
 				}
 				if (bitmap.Height < rect.Top + rect.Height)
 				{
@@ -121,7 +121,7 @@ namespace ZenviVioAccessBridge
 				}
 				if (rect.Height <= 0 || rect.Width <= 0)
 				{
-					return bitmap;
+					return (Bitmap)bitmap.Clone();
 				}
 				Bitmap bitmap2 = bitmap.Clone(rect, bitmap.PixelFormat);
 				result = bitmap2;
@@ -145,9 +145,9 @@ namespace ZenviVioAccessBridge
 				{
 					entity.SetObjectNodeAttributesAndProperties(_rootNode, objectNode);
 				}
-				else
+				else if (FindAndSetNode(_rootNode, objID, objectNode) == null)
 				{
-					FindAndSetNode(_rootNode, objID, objectNode);
+					return result;
 				}
 				_avatar.RootNode = _rootNode;
 				result = true;
@@ -163,6 +163,7 @@ namespace ZenviVioAccessBridge
 		{
 			AAObjectNode result = default(AAObjectNode);
 			result = null;
+			objNode = null;
 			if (_rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()].Equals(objID))
 			{
 				SetAAObjectNodeObjectParentAndChild(_rootNode, _rootNode);
@@ -182,6 +183,7 @@ namespace ZenviVioAccessBridge
 		{
 			AAObjectNode result = default(AAObjectNode);
 			result = new AAObjectNode();
+			objNode = null;
 			if (_avatar.Type == Avatar.AvatarTypes.Window)
 			{
 				SetAAObjectNodeObjectParentAndChild(_rootNode, _rootNode);
@@ -417,14 +419,8 @@ namespace ZenviVioAccessBridge
 				{
 					return false;
 				}
-				if (objNode == null)
-				{
-					objNode = new ObjectNode();
-				}
-				if (nodeParent == null)
-				{
-					nodeParent = new ObjectNode();
-				}
+				objNode = new ObjectNode();
+				nodeParent = new ObjectNode();
 				objNode.ChildObjects = currObject.ChildObjects;
 				entity.SetObjectNodeAttributesAndProperties(objNode, currObject);
 				entity.SetObjectNodeAttributesAndProperties(nodeParent, findObject);
@@ -472,6 +468,7 @@ namespace ZenviVioAccessBridge
 
 		private void CreateSearchCriteria()
 		{
+			searchedCriteria.Clear();
 			searchedCriteria.Add(AAOABObjectPropertyName.Description);
 			searchedCriteria.Add(AAOABObjectPropertyName.Role);
 			searchedCriteria.Add(AAOABObjectPropertyName.Value);
@@ -562,7 +559,7 @@ namespace ZenviVioAccessBridge
 			{
 				for (int i = 0; i < currObject.ChildObjects.Count; i++)
 				{
-					result = GetObjectNode(currObject.ChildObjects[i], abObject, currObject);
+					result = GetObjectNode(currObject.ChildObjects[i], abObject, currObject, isFromObjectAvatarPresent, searchedCriteria);
 					if (result != null)
 					{
 						break;
