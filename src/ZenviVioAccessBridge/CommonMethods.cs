@@ -132,7 +132,11 @@ namespace ZenviVioAccessBridge
                     {
                         currAvatar.Image.Save(imageStream,
                             System.Drawing.Imaging.ImageFormat.Bmp);
-                        newAvatar.Image = Image.FromStream(imageStream);
+                        imageStream.Position = 0;
+                        using (Image streamImage = Image.FromStream(imageStream))
+                        {
+                            newAvatar.Image = new Bitmap(streamImage);
+                        }
                     }
                     newAvatar.ID = currAvatar.ID;
                     newAvatar.UpdateID = currAvatar.UpdateID;
@@ -195,6 +199,7 @@ namespace ZenviVioAccessBridge
                 MemoryStream strImge = new MemoryStream();
                 rowImage.Save(strImge, System.Drawing.Imaging.ImageFormat.Bmp);
                 bmpimgtext = new Bitmap(1, 1);
+                strImge.Position = 0;
                 bmpimgtext = Image.FromStream(strImge);
             }
             catch (Exception exp)
