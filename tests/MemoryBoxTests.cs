@@ -30,5 +30,18 @@ namespace ZenviVioAccessBridge.Tests
                 Assert.Equal(MemoryBoxResult.No, Remembered(box));
             }
         }
+
+        [Fact]
+        public void MemoryBoxPutsItsButtonsBelowAMultiLineMessage()
+        {
+            using (MemoryBox box = new MemoryBox())
+            {
+                box.LabelText = "The avatar name is already in use.\nOverwrite it?\nYes overwrites,\nNo keeps both,\nCancel stops.";
+                var label = box.Controls["lbl"];
+                var buttons = box.Controls["okCancelFlowLayout"];
+                Assert.True(buttons.Top >= label.Bottom, buttons.Top + " < " + label.Bottom);
+                Assert.True(buttons.Bottom <= box.ClientSize.Height, buttons.Bottom + " > " + box.ClientSize.Height);
+            }
+        }
     }
 }

@@ -148,12 +148,14 @@ namespace ZenviVioAccessBridge
                 this.Width = width;
             else
                 this.Width = 440;
-            int height = this.lbl.Size.Height;
+            // The buttons go below the label and the icon, and the dialog holds them with its border.
+            int contentsBottom = Math.Max(this.lbl.Bottom, picIcon.Image != null ? this.picIcon.Bottom : 0);
+            int height = contentsBottom + 10 + this.okCancelFlowLayout.Size.Height + 10 + (this.Height - this.ClientSize.Height);
             if (height >= 125)
                 this.Height = height;
             else
                 this.Height = 125;
-            this.okCancelFlowLayout.Location = new System.Drawing.Point((this.Width - this.okCancelFlowLayout.Size.Width) / 2, (this.Height - this.okCancelFlowLayout.Size.Height) / 2 + 10);
+            this.okCancelFlowLayout.Location = new System.Drawing.Point((this.Width - this.okCancelFlowLayout.Size.Width) / 2, contentsBottom + 10);
         }
 
         #endregion Methods
