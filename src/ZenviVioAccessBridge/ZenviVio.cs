@@ -13,7 +13,7 @@ namespace ZenviVioAccessBridge
 	{
 		public Avatar _avatar;
 
-		private CommonMethods entity;
+		private CommonMethods commonMethods;
 
 		private ObjectNode nodeParent;
 
@@ -30,48 +30,46 @@ namespace ZenviVioAccessBridge
 			searchedCriteria = new List<Object>();
 			_avatar = tAvatar;
 			_rootNode = tAvatar.RootNode;
-			entity = new CommonMethods();
+			commonMethods = new CommonMethods();
 		}
 
 		public string GetObjectIDFromAAObjectNode(AAObjectNode aaObjectNode, bool isFromObjectAvatarPresent = false, bool checkSerachedCriteria = false)
 		{
-			string text = string.Empty;
+			string objectID = string.Empty;
 			try
 			{
 				ObjectNode target = new ObjectNode();
-				entity.SetObjectNodeFromAAObjectNode(target, aaObjectNode);
-				ObjectNode objectNode = null;
+				commonMethods.SetObjectNodeFromAAObjectNode(target, aaObjectNode);
 				List<Object> searchedCriteriaList = null;
 				if (checkSerachedCriteria)
 				{
 					CreateSearchCriteria();
 					searchedCriteriaList = aaObjectNode.SearchCriteria;
 				}
-				objectNode = GetObjectNode(_rootNode, target, _rootNode, isFromObjectAvatarPresent, searchedCriteriaList);
+				ObjectNode objectNode = GetObjectNode(_rootNode, target, _rootNode, isFromObjectAvatarPresent, searchedCriteriaList);
 				if (objectNode != null)
 				{
-					text = objectNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
+					objectID = objectNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
 				}
 			}
 			catch (Exception ex)
 			{
 				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 			}
-			return text;
+			return objectID;
 		}
 
 		public string GetObjectIDAndAAObjectFromAAObjectNode(AAObjectNode aaObjectNode, out AAObjectNode retAAobjectNode)
 		{
-			string text = string.Empty;
+			string objectID = string.Empty;
 			try
 			{
 				ObjectNode target = new ObjectNode();
-				entity.SetObjectNodeFromAAObjectNode(target, aaObjectNode);
-				ObjectNode objectNode = null;
-				objectNode = GetObjectNode(_rootNode, target, _rootNode, false, null);
+				commonMethods.SetObjectNodeFromAAObjectNode(target, aaObjectNode);
+				ObjectNode objectNode = GetObjectNode(_rootNode, target, _rootNode, false, null);
 				if (objectNode != null)
 				{
-					text = objectNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
+					objectID = objectNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
 				}
 				if (objectNode == null)
 				{
@@ -88,7 +86,7 @@ namespace ZenviVioAccessBridge
 				FileLogger.WriteToLogFile("Exception is Occured " + ex.Message);
 				retAAobjectNode = null;
 			}
-			return text;
+			return objectID;
 		}
 
 		public Image GetObjectImageFromObjectID(string objID)
@@ -100,9 +98,9 @@ namespace ZenviVioAccessBridge
 				{
 					return _avatar.Image.Clone() as Image;
 				}
-				AAObject aAObjectFromObjectID = GetAAObjectFromObjectID(objID);
+				AAObject aaObject = GetAAObjectFromObjectID(objID);
 				Bitmap bitmap = (Bitmap)_avatar.Image;
-				Rectangle rect = new Rectangle(aAObjectFromObjectID.Left, aAObjectFromObjectID.Top, aAObjectFromObjectID.Width, aAObjectFromObjectID.Height);
+				Rectangle rect = new Rectangle(aaObject.Left, aaObject.Top, aaObject.Width, aaObject.Height);
 				if (bitmap.Height < rect.Top)
 				{
 					return (Bitmap)bitmap.Clone();
@@ -123,8 +121,7 @@ namespace ZenviVioAccessBridge
 				{
 					return (Bitmap)bitmap.Clone();
 				}
-				Bitmap bitmap2 = bitmap.Clone(rect, bitmap.PixelFormat);
-				result = bitmap2;
+				result = bitmap.Clone(rect, bitmap.PixelFormat);
 			}
 			catch (Exception ex)
 			{
@@ -139,11 +136,11 @@ namespace ZenviVioAccessBridge
 			try
 			{
 				ObjectNode objectNode = new ObjectNode();
-				entity.SetObjectNodeFromAAObjectNode(objectNode, aaObjectNode);
-				string text = _rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
-				if (objID.Equals(text))
+				commonMethods.SetObjectNodeFromAAObjectNode(objectNode, aaObjectNode);
+				string rootObjID = _rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
+				if (objID.Equals(rootObjID))
 				{
-					entity.SetObjectNodeAttributesAndProperties(_rootNode, objectNode);
+					commonMethods.SetObjectNodeAttributesAndProperties(_rootNode, objectNode);
 				}
 				else if (FindAndSetNode(_rootNode, objID, objectNode) == null)
 				{
@@ -161,8 +158,7 @@ namespace ZenviVioAccessBridge
 
 		public AAObjectNode GetAAObjectNodeFromObjectID(string objID)
 		{
-			AAObjectNode result = default(AAObjectNode);
-			result = null;
+			AAObjectNode result = null;
 			objNode = null;
 			if (_rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()].Equals(objID))
 			{
@@ -181,8 +177,7 @@ namespace ZenviVioAccessBridge
 
 		public AAObjectNode GetAAObjectNodeListFromXY(int x, int y, Dictionary<string, string> idNameDict)
 		{
-			AAObjectNode result = default(AAObjectNode);
-			result = new AAObjectNode();
+			AAObjectNode result = new AAObjectNode();
 			objNode = null;
 			if (_avatar.Type == Avatar.AvatarTypes.Window)
 			{
@@ -202,16 +197,13 @@ namespace ZenviVioAccessBridge
 		public AAObject GetAAObjectFromObjectID(string objID)
 		{
 			AAObject result = new AAObject();
-			ObjectNode objectNode = null;
 			try
 			{
 				if (_rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()].Equals(objID))
 				{
-					objectNode = _rootNode;
-					result = ConvertObjectNodeToAAObject(objectNode);
-					return result;
+					return ConvertObjectNodeToAAObject(_rootNode);
 				}
-				objectNode = FindObjectNode(_rootNode, objID);
+				ObjectNode objectNode = FindObjectNode(_rootNode, objID);
 				if (objectNode != null)
 				{
 					result = ConvertObjectNodeToAAObject(objectNode);
@@ -251,50 +243,43 @@ namespace ZenviVioAccessBridge
 
 		public AAObjectNode GetAvatarFirstChild()
 		{
-			AAObjectNode result = null;
 			SetAAObjectNodeObjectParentAndChild(_rootNode, _rootNode);
-			result = ConvertObjectNodeToAAObjectNode();
-			return result;
+			return ConvertObjectNodeToAAObjectNode();
 		}
 
 		public AAObjectNode ConvertObjectNodeToAAObjectNode()
 		{
-			AAObjectNode result = default(AAObjectNode);
-			List<AAOABObjectProperty> attributesList;
-			List<AAOABObjectProperty> propertiesList;
-			AAOABObjectProperty aAOABObjectProperty;
-			result = new AAObjectNode();
-			attributesList = GetListFromAttributes(objNode);
-			propertiesList = GetListFromProperties(objNode);
+			AAObjectNode result = new AAObjectNode();
+			List<AAOABObjectProperty> attributesList = GetListFromAttributes(objNode);
+			List<AAOABObjectProperty> propertiesList = GetListFromProperties(objNode);
 			result.objNode = new AAObject(attributesList, propertiesList);
-			result.objNode.Technology = ConvertAvatarToAAObject();
-			aAOABObjectProperty = propertiesList.Find((AAOABObjectProperty e) => e.Name.Equals("appType"));
-			if (aAOABObjectProperty != null)
+			result.objNode.Technology = GetAvatarTechnology();
+			AAOABObjectProperty appTypeProperty = propertiesList.Find((AAOABObjectProperty e) => e.Name.Equals("appType"));
+			if (appTypeProperty != null)
 			{
-				result.objNode.Technology.techType = (AAOABTechnologyType)Enum.Parse(typeof(AAOABTechnologyType), aAOABObjectProperty.Value);
+				result.objNode.Technology.techType = (AAOABTechnologyType)Enum.Parse(typeof(AAOABTechnologyType), appTypeProperty.Value);
 			}
-			result.objNode.WindowTitle = LaunchAvatar();
+			result.objNode.WindowTitle = GetAvatarWindowTitle();
 			result.Items = new List<AAObjectItem>(GetItemList(objNode));
-			List<AAOABObjectProperty> attributesList2 = GetListFromAttributes(nodeParent);
-			List<AAOABObjectProperty> propertiesList2 = GetListFromProperties(nodeParent);
-			result.objParent = new AAObject(attributesList2, propertiesList2);
-			result.objParent.Technology = ConvertAvatarToAAObject();
-			result.objParent.WindowTitle = LaunchAvatar();
+			List<AAOABObjectProperty> parentAttributesList = GetListFromAttributes(nodeParent);
+			List<AAOABObjectProperty> parentPropertiesList = GetListFromProperties(nodeParent);
+			result.objParent = new AAObject(parentAttributesList, parentPropertiesList);
+			result.objParent.Technology = GetAvatarTechnology();
+			result.objParent.WindowTitle = GetAvatarWindowTitle();
 			return result;
 		}
 
 		public void UpdateAvatarRootNode(ObjectNode newObjectRootNode)
 		{
-			ObjectNode objectNode = null;
-			DateTime now = DateTime.Now;
-			objectNode = GetOldObjectNode(_rootNode, newObjectRootNode);
+			DateTime startTime = DateTime.Now;
+			ObjectNode objectNode = GetOldObjectNode(_rootNode, newObjectRootNode);
 			if (objectNode != null)
 			{
 				newObjectRootNode.Attributes[AAOABObjectPropertyName.ID.ToString()] = _rootNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
 			}
 			GetObjectIDNode(newObjectRootNode, _rootNode, isFromObjectAvatarPresent: true);
-			TimeSpan timeSpan = DateTime.Now - now;
-			entity.LogInfoToFile("Total Time Taken for UpdateAvatarRootNode is   " + timeSpan.TotalMilliseconds);
+			TimeSpan timeSpan = DateTime.Now - startTime;
+			commonMethods.LogInfoToFile("Total Time Taken for UpdateAvatarRootNode is   " + timeSpan.TotalMilliseconds);
 		}
 
 		private void GetObjectIDNode(ObjectNode source, ObjectNode target, bool isFromObjectAvatarPresent = false)
@@ -305,7 +290,7 @@ namespace ZenviVioAccessBridge
 				oldObjectNode = GetOldObjectNode(target, source);
 				if (oldObjectNode == null)
 				{
-					entity.LogInfoToFile("ObjectId Not found in OldNode Using GetOldObjectNode Method and Find in RootNode");
+					commonMethods.LogInfoToFile("ObjectId Not found in OldNode Using GetOldObjectNode Method and Find in RootNode");
 					oldObjectNode = GetObjectNodeFromRoot(_rootNode, source);
 				}
 				if (oldObjectNode != null)
@@ -313,8 +298,7 @@ namespace ZenviVioAccessBridge
 					source.Attributes[AAOABObjectPropertyName.ID.ToString()] = oldObjectNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
 				}
 			}
-			int i;
-			for (i = 0; i < source.ChildObjects.Count; i++)
+			for (int i = 0; i < source.ChildObjects.Count; i++)
 			{
 				ObjectNode objectNode = null;
 				if (target.ChildObjects.Count > i)
@@ -332,35 +316,32 @@ namespace ZenviVioAccessBridge
 		private ObjectNode GetObjectNodeFromIndex(ObjectNode rootNode, ObjectNode oldObjectNode)
 		{
 			ObjectNode result = null;
-			if (result == null)
+			try
 			{
-				try
+				string dynamicIndex = oldObjectNode.Attributes[AAOABObjectPropertyName.DynamicIndex.ToString()];
+				if (dynamicIndex != string.Empty)
 				{
-					string text = oldObjectNode.Attributes[AAOABObjectPropertyName.DynamicIndex.ToString()];
-					if (text != string.Empty)
+					string[] indexes = dynamicIndex.Split('|');
+					for (int i = 0; i < indexes.Length; i++)
 					{
-						string[] array = text.Split('|');
-						for (int i = 0; i < array.Length; i++)
+						int index = Convert.ToInt16(indexes[i]);
+						if (index < 0)
 						{
-							int num = Convert.ToInt16(array[i]);
-							if (num < 0)
-							{
-								num = ((result != null) ? (result.ChildObjects.Count + num) : (rootNode.ChildObjects.Count + num));
-							}
-							else
-							{
-								num--;
-							}
-							result = ((result != null) ? result.ChildObjects[num] : rootNode.ChildObjects[num]);
+							index = ((result != null) ? (result.ChildObjects.Count + index) : (rootNode.ChildObjects.Count + index));
 						}
+						else
+						{
+							index--;
+						}
+						result = ((result != null) ? result.ChildObjects[index] : rootNode.ChildObjects[index]);
 					}
 				}
-				catch (Exception ex)
-				{
-					FileLogger.WriteToLogFile("Update Avatar Exception is Occured while find Using index " + ex.Message);
-					entity.LogInfoToFile("Update Avatar Exception is Occured while find Using index " + ex.Message);
-					result = null;
-				}
+			}
+			catch (Exception ex)
+			{
+				FileLogger.WriteToLogFile("Update Avatar Exception is Occured while find Using index " + ex.Message);
+				commonMethods.LogInfoToFile("Update Avatar Exception is Occured while find Using index " + ex.Message);
+				result = null;
 			}
 			return result;
 		}
@@ -400,13 +381,13 @@ namespace ZenviVioAccessBridge
 			List<AAOABObjectProperty> attributesList = GetListFromAttributes(node);
 			List<AAOABObjectProperty> propertiesList = GetListFromProperties(node);
 			AAObject result = new AAObject(attributesList, propertiesList);
-			result.Technology = ConvertAvatarToAAObject();
-			AAOABObjectProperty aAOABObjectProperty = propertiesList.Find((AAOABObjectProperty e) => e.Name.Equals("appType"));
-			if (aAOABObjectProperty != null)
+			result.Technology = GetAvatarTechnology();
+			AAOABObjectProperty appTypeProperty = propertiesList.Find((AAOABObjectProperty e) => e.Name.Equals("appType"));
+			if (appTypeProperty != null)
 			{
-				result.Technology.techType = (AAOABTechnologyType)Enum.Parse(typeof(AAOABTechnologyType), aAOABObjectProperty.Value);
+				result.Technology.techType = (AAOABTechnologyType)Enum.Parse(typeof(AAOABTechnologyType), appTypeProperty.Value);
 			}
-			result.WindowTitle = LaunchAvatar();
+			result.WindowTitle = GetAvatarWindowTitle();
 			return result;
 		}
 
@@ -414,16 +395,16 @@ namespace ZenviVioAccessBridge
 		{
 			ObjectNode result = findObject.ChildObjects.Find((ObjectNode currObject) =>
 			{
-				string text = currObject.Attributes[AAOABObjectPropertyName.ID.ToString()];
-				if (!objID.Equals(text))
+				string currObjID = currObject.Attributes[AAOABObjectPropertyName.ID.ToString()];
+				if (!objID.Equals(currObjID))
 				{
 					return false;
 				}
 				objNode = new ObjectNode();
 				nodeParent = new ObjectNode();
 				objNode.ChildObjects = currObject.ChildObjects;
-				entity.SetObjectNodeAttributesAndProperties(objNode, currObject);
-				entity.SetObjectNodeAttributesAndProperties(nodeParent, findObject);
+				commonMethods.SetObjectNodeAttributesAndProperties(objNode, currObject);
+				commonMethods.SetObjectNodeAttributesAndProperties(nodeParent, findObject);
 				return true;
 			});
 			if (result == null)
@@ -444,10 +425,10 @@ namespace ZenviVioAccessBridge
 		{
 			ObjectNode result = findObject.ChildObjects.Find((ObjectNode currObject) =>
 			{
-				string text = currObject.Attributes[AAOABObjectPropertyName.ID.ToString()];
-				if (objID.Equals(text))
+				string currObjID = currObject.Attributes[AAOABObjectPropertyName.ID.ToString()];
+				if (objID.Equals(currObjID))
 				{
-					entity.SetObjectNodeAttributesAndProperties(currObject, newObj);
+					commonMethods.SetObjectNodeAttributesAndProperties(currObject, newObj);
 					return true;
 				}
 				return false;
@@ -490,8 +471,8 @@ namespace ZenviVioAccessBridge
 					if (!this.searchedCriteria.Contains(criteria))
 					{
 						string value;
-						bool num = currObject.Properties.TryGetValue(criteria.ToString(), out value);
-						if (num)
+						bool found = currObject.Properties.TryGetValue(criteria.ToString(), out value);
+						if (found)
 						{
 							if (!value.Equals(abObject.Properties[criteria.ToString()]))
 							{
@@ -501,8 +482,8 @@ namespace ZenviVioAccessBridge
 						}
 						else
 						{
-							num = currObject.Attributes.TryGetValue(criteria.ToString(), out value);
-							if (!num)
+							found = currObject.Attributes.TryGetValue(criteria.ToString(), out value);
+							if (!found)
 							{
 								result = false;
 								break;
@@ -573,46 +554,46 @@ namespace ZenviVioAccessBridge
 		{
 			try
 			{
-				if (!currObject.Attributes[AAOABObjectPropertyName.State.ToString()].ToLower().Contains(entity.StateInVisible))
+				if (!currObject.Attributes[AAOABObjectPropertyName.State.ToString()].ToLower().Contains(commonMethods.StateInVisible))
 				{
-					int num = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.X.ToString()]);
-					if (num < x)
+					int left = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.X.ToString()]);
+					if (left < x)
 					{
-						int num2 = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Y.ToString()]);
-						if (num2 < y)
+						int top = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Y.ToString()]);
+						if (top < y)
 						{
-							int num3 = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Width.ToString()]);
-							if (num + num3 > x)
+							int width = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Width.ToString()]);
+							if (left + width > x)
 							{
-								int num4 = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Height.ToString()]);
-								if (num2 + num4 > y)
+								int height = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Height.ToString()]);
+								if (top + height > y)
 								{
-									string text = currObject.Attributes[AAOABObjectPropertyName.Description.ToString()];
-									if (string.IsNullOrEmpty(text))
+									string description = currObject.Attributes[AAOABObjectPropertyName.Description.ToString()];
+									if (string.IsNullOrEmpty(description))
 									{
-										text = "NoName";
+										description = "NoName";
 									}
-									string value = currObject.Attributes[AAOABObjectPropertyName.Role.ToString()];
+									string role = currObject.Attributes[AAOABObjectPropertyName.Role.ToString()];
 									if (!idNameDict.TryGetValue(currObject.Attributes[AAOABObjectPropertyName.ID.ToString()], out var _))
 									{
-										idNameDict.Add(currObject.Attributes[AAOABObjectPropertyName.ID.ToString()], text + " " + value);
+										idNameDict.Add(currObject.Attributes[AAOABObjectPropertyName.ID.ToString()], description + " " + role);
 									}
-									bool flag = true;
+									bool isSmallest = true;
 									if (objNode != null)
 									{
-										int num5 = Convert.ToInt32(objNode.Attributes[AAOABObjectPropertyName.Height.ToString()]) * Convert.ToInt32(objNode.Attributes[AAOABObjectPropertyName.Width.ToString()]);
-										int num6 = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Height.ToString()]) * Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Width.ToString()]);
-										if (num5 > 0 && num5 < num6)
+										int foundArea = Convert.ToInt32(objNode.Attributes[AAOABObjectPropertyName.Height.ToString()]) * Convert.ToInt32(objNode.Attributes[AAOABObjectPropertyName.Width.ToString()]);
+										int currArea = Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Height.ToString()]) * Convert.ToInt32(currObject.Attributes[AAOABObjectPropertyName.Width.ToString()]);
+										if (foundArea > 0 && foundArea < currArea)
 										{
-											flag = false;
+											isSmallest = false;
 										}
 									}
-									if (flag)
+									if (isSmallest)
 									{
 										objNode = new ObjectNode();
 										nodeParent = new ObjectNode();
-										entity.SetObjectNodeAttributesAndProperties(objNode, currObject);
-										entity.SetObjectNodeAttributesAndProperties(nodeParent, parentObject);
+										commonMethods.SetObjectNodeAttributesAndProperties(objNode, currObject);
+										commonMethods.SetObjectNodeAttributesAndProperties(nodeParent, parentObject);
 										objNode.ChildObjects = currObject.ChildObjects;
 									}
 								}
@@ -632,40 +613,33 @@ namespace ZenviVioAccessBridge
 			}
 		}
 
-		private AAOABTechnology ConvertAvatarToAAObject()
+		private AAOABTechnology GetAvatarTechnology()
 		{
-			AAOABTechnology aAOABTechnology = new AAOABTechnology(_avatar.Technology, _avatar.Platform);
+			AAOABTechnology technology = new AAOABTechnology(_avatar.Technology, _avatar.Platform);
 			try
 			{
-				aAOABTechnology.applicationType = (AAOABApplicationType)Enum.Parse(typeof(AAOABApplicationType), _avatar.ApplicationType);
-				return aAOABTechnology;
+				technology.applicationType = (AAOABApplicationType)Enum.Parse(typeof(AAOABApplicationType), _avatar.ApplicationType);
+				return technology;
 			}
 			catch (ArgumentException ex)
 			{
 				FileLogger.WriteToLogFile("Exception Occured in Avatar Convertor" + ex.Message);
-				aAOABTechnology.applicationType = AAOABApplicationType.Unknown;
-				return aAOABTechnology;
+				technology.applicationType = AAOABApplicationType.Unknown;
+				return technology;
 			}
 		}
 
-		private string LaunchAvatar()
+		private string GetAvatarWindowTitle()
 		{
-			string result = string.Empty;
-			result = _avatar.WindowTitle;
-			return result;
+			return _avatar.WindowTitle;
 		}
 
 		private List<AAOABObjectProperty> GetListFromAttributes(ObjectNode node)
 		{
 			List<AAOABObjectProperty> list = new List<AAOABObjectProperty>();
-			if (node.Attributes.Count != 0)
+			foreach (KeyValuePair<string, string> attribute in node.Attributes)
 			{
-				foreach (KeyValuePair<string, string> attribute in node.Attributes)
-				{
-					AAOABObjectProperty item = new AAOABObjectProperty(attribute.Key, attribute.Value);
-					list.Add(item);
-				}
-				return list;
+				list.Add(new AAOABObjectProperty(attribute.Key, attribute.Value));
 			}
 			return list;
 		}
@@ -673,14 +647,9 @@ namespace ZenviVioAccessBridge
 		private List<AAOABObjectProperty> GetListFromProperties(ObjectNode node)
 		{
 			List<AAOABObjectProperty> list = new List<AAOABObjectProperty>();
-			if (node.Properties.Count != 0)
+			foreach (KeyValuePair<string, string> property in node.Properties)
 			{
-				foreach (KeyValuePair<string, string> property in node.Properties)
-				{
-					AAOABObjectProperty item = new AAOABObjectProperty(property.Key, property.Value);
-					list.Add(item);
-				}
-				return list;
+				list.Add(new AAOABObjectProperty(property.Key, property.Value));
 			}
 			return list;
 		}
@@ -689,49 +658,49 @@ namespace ZenviVioAccessBridge
 		{
 			try
 			{
-				List<AAObjectItem> list = new List<AAObjectItem>();
-				List<string> list2 = new List<string>();
-				string text = objNode.Attributes[AAOABObjectPropertyName.Role.ToString()];
+				List<AAObjectItem> items = new List<AAObjectItem>();
+				List<string> itemRoles = new List<string>();
+				string role = objNode.Attributes[AAOABObjectPropertyName.Role.ToString()];
 				if ((objNode.Properties["AllowsMultipleSelection"].Equals("True") || objNode.Properties["IsReadOnly"].Equals("True")) && objNode.Properties.ContainsKey("Relation"))
 				{
-					PopulateItemsBySpacing(objNode.Properties["Relation"], list);
-					return list;
+					PopulateItemsBySpacing(objNode.Properties["Relation"], items);
+					return items;
 				}
-				switch ((AAOABObjectType)Enum.Parse(typeof(AAOABObjectType), objNode.Attributes[AAOABObjectPropertyName.Role.ToString()]))
+				switch ((AAOABObjectType)Enum.Parse(typeof(AAOABObjectType), role))
 				{
 				case AAOABObjectType.Combobox:
 				case AAOABObjectType.Menu:
 				case AAOABObjectType.MenuItem:
 				case AAOABObjectType.ListBox:
-					list2.Add(AAOABObjectType.MenuItem.ToString());
-					list2.Add(AAOABObjectType.OptionMenu.ToString());
-					AddItemsFromChildToParent(objNode, list, list2);
+					itemRoles.Add(AAOABObjectType.MenuItem.ToString());
+					itemRoles.Add(AAOABObjectType.OptionMenu.ToString());
+					AddItemsFromChildToParent(objNode, items, itemRoles);
 					break;
 				case AAOABObjectType.PopUpMenu:
 				case AAOABObjectType.MenuPopup:
 				case AAOABObjectType.MenuDropDown:
-					list2.Add(AAOABObjectType.MenuPopup.ToString());
-					list2.Add(AAOABObjectType.PopUpMenu.ToString());
-					AddItemsFromChildToParent(objNode, list, list2);
+					itemRoles.Add(AAOABObjectType.MenuPopup.ToString());
+					itemRoles.Add(AAOABObjectType.PopUpMenu.ToString());
+					AddItemsFromChildToParent(objNode, items, itemRoles);
 					break;
 				case AAOABObjectType.Tab:
 				case AAOABObjectType.TabPage:
 				case AAOABObjectType.TabControl:
-					list2.Add(AAOABObjectType.TabPage.ToString());
-					list2.Add(AAOABObjectType.WindowBody.ToString());
-					list2.Add(AAOABObjectType.Button.ToString());
-					AddItemsFromChildToParent(objNode, list, list2);
+					itemRoles.Add(AAOABObjectType.TabPage.ToString());
+					itemRoles.Add(AAOABObjectType.WindowBody.ToString());
+					itemRoles.Add(AAOABObjectType.Button.ToString());
+					AddItemsFromChildToParent(objNode, items, itemRoles);
 					break;
 				case AAOABObjectType.MenuBar:
 				case AAOABObjectType.MenuBar2:
-					list2.Add(AAOABObjectType.MenuBar2.ToString());
-					list2.Add(AAOABObjectType.OptionMenu.ToString());
-					AddItemsFromChildToParent(objNode, list, list2);
+					itemRoles.Add(AAOABObjectType.MenuBar2.ToString());
+					itemRoles.Add(AAOABObjectType.OptionMenu.ToString());
+					AddItemsFromChildToParent(objNode, items, itemRoles);
 					break;
 				default:
 					return new List<AAObjectItem>();
 				}
-				return list;
+				return items;
 			}
 			catch (Exception ex)
 			{
@@ -744,11 +713,10 @@ namespace ZenviVioAccessBridge
 		{
 			if (!string.IsNullOrEmpty(itemText))
 			{
-				var array = new string[1] { "\n" };
-				string[] array2 = itemText.Split(array, StringSplitOptions.None);
-				for (int i = 0; i < array2.Length; i++)
+				string[] lines = itemText.Split(new string[] { "\n" }, StringSplitOptions.None);
+				for (int i = 0; i < lines.Length; i++)
 				{
-					items.Add(new AAObjectItem(array2[i]));
+					items.Add(new AAObjectItem(lines[i]));
 				}
 			}
 		}
@@ -757,13 +725,13 @@ namespace ZenviVioAccessBridge
 		{
 			try
 			{
-				string text = objNode.Attributes[AAOABObjectPropertyName.Role.ToString()];
-				if (itemRoles.Contains(text))
+				string role = objNode.Attributes[AAOABObjectPropertyName.Role.ToString()];
+				if (itemRoles.Contains(role))
 				{
-					string text2 = objNode.Attributes[AAOABObjectPropertyName.Description.ToString()];
-					if (!string.IsNullOrEmpty(text2))
+					string description = objNode.Attributes[AAOABObjectPropertyName.Description.ToString()];
+					if (!string.IsNullOrEmpty(description))
 					{
-						items.Add(new AAObjectItem(text2));
+						items.Add(new AAObjectItem(description));
 					}
 				}
 				for (int i = 0; i < objNode.ChildObjects.Count; i++)
