@@ -46,15 +46,15 @@ namespace ZenviVioAccessBridge
         public void SetObjectRootNodeFromAAObjectNodeTree(
             ObjectNode rootNote, AAObjectNode objNode)
         {
-            for (int attrVar = 0; attrVar < objNode.Children.Count;
-                attrVar++)
+            for (int childIndex = 0; childIndex < objNode.Children.Count;
+                childIndex++)
             {
                 ObjectNode objChild = new ObjectNode();
                 SetObjectNodeFromAAObjectNode(objChild,
-                    objNode.Children[attrVar]);
+                    objNode.Children[childIndex]);
                 rootNote.ChildObjects.Add(objChild);
                 SetObjectRootNodeFromAAObjectNodeTree(objChild,
-                    objNode.Children[attrVar]);
+                    objNode.Children[childIndex]);
             }
         }
         public void SetObjectRootNodeChildFromAAObjectNodeItems(
@@ -167,22 +167,19 @@ namespace ZenviVioAccessBridge
             if (ResourceStrings.FeatureGate.Check(44))
             {
                 currObj.Attributes.Clear();
-                KeyValuePair<string, string> nwAtr;
                 if (newObj.Attributes.Count != 0)
                 {
-                    foreach (var vtr in newObj.Attributes)
+                    foreach (KeyValuePair<string, string> newAttribute in newObj.Attributes)
                     {
-                        nwAtr = vtr;
-                        currObj.Attributes.Add(nwAtr.Key, nwAtr.Value);
+                        currObj.Attributes.Add(newAttribute.Key, newAttribute.Value);
                     }
                 }
                 currObj.Properties.Clear();
                 if (newObj.Properties.Count != 0)
                 {
-                    foreach (var vtr in newObj.Properties)
+                    foreach (KeyValuePair<string, string> newProperty in newObj.Properties)
                     {
-                        nwAtr = vtr;
-                        currObj.Properties.Add(nwAtr.Key, nwAtr.Value);
+                        currObj.Properties.Add(newProperty.Key, newProperty.Value);
                     }
                 }
             }
@@ -193,20 +190,20 @@ namespace ZenviVioAccessBridge
         }
         public Image ConvertRowImageToBitmap(Image rowImage)
         {
-            Image bmpimgtext = null;
+            Image bitmapImage = null;
             try
             {
-                MemoryStream strImge = new MemoryStream();
-                rowImage.Save(strImge, System.Drawing.Imaging.ImageFormat.Bmp);
-                bmpimgtext = new Bitmap(1, 1);
-                strImge.Position = 0;
-                bmpimgtext = Image.FromStream(strImge);
+                MemoryStream imageStream = new MemoryStream();
+                rowImage.Save(imageStream, System.Drawing.Imaging.ImageFormat.Bmp);
+                bitmapImage = new Bitmap(1, 1);
+                imageStream.Position = 0;
+                bitmapImage = Image.FromStream(imageStream);
             }
             catch (Exception exp)
             {
                 Diagnostics.FileLogger.WriteToLogFile(ResourceStrings.FeatureGate.GetString(4746) + exp.Message);
             }
-            return bmpimgtext;
+            return bitmapImage;
         }
         public void LogInfoToFile(string msg)
         {
