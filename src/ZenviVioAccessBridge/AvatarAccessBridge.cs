@@ -106,8 +106,6 @@ namespace ZenviVioAccessBridge
                     {
                         Automation.Core.CommonFiles.Avatar.ObjectNode rootNode = new Automation.Core.CommonFiles.Avatar.ObjectNode();
 
-                        ZenviVio avatar = new ZenviVio(createAvatar);
-
                         // 1). Transfer Primary properties
                         commonMethods.SetObjectNodeFromAAObjectNode(rootNode,rootObjNode);
 
@@ -1330,7 +1328,6 @@ namespace ZenviVioAccessBridge
             commonMethods.SetObjectRootNodeChildFromAAObjectNodeItems(rootNode, aaObjectNode);
 
             commonMethods.SetObjectRootNodeFromAAObjectNodeTree(rootNode, aaObjectNode);
-            ZenviVio avatar = new ZenviVio(createAvatar);
 
             // Keep the object id of the existing root node
             string retObjID = createAvatar.RootNode.Attributes[AAOABObjectPropertyName.ID.ToString()];
@@ -1386,7 +1383,7 @@ namespace ZenviVioAccessBridge
                 if (!isUpdateAvatar)
                 {
                     // Get the Avatar version from the product config
-                    string getAvatarVersionKey = ProductConfiguration.GetValue(ProductComponents.DesignStudio_App, CommonLib.GetString(CommonLib._SETTINGS_BACKWARD_COMPATIBILITY_SECT), CommonLib.GetString(CommonLib._BACKWARD_COMPATIBILITY).ToString(), CommonLib.GetString(CommonLib._SETTING_DEFAULT_VALUE_ENABLE));
+                    string getAvatarVersionKey = ProductConfiguration.GetValue(ProductComponents.DesignStudio_App, CommonLib.GetString(CommonLib._SETTINGS_BACKWARD_COMPATIBILITY_SECT), CommonLib.GetString(CommonLib._BACKWARD_COMPATIBILITY), CommonLib.GetString(CommonLib._SETTING_DEFAULT_VALUE_ENABLE));
                     if (getAvatarVersionKey == CommonLib.GetString(CommonLib._SETTING_DEFAULT_VALUE_ENABLE))
                     {
                         createAvatar.AvatarVersion = Routines.ProductVersion;

@@ -175,13 +175,13 @@ namespace ZenviVioAccessBridge
         /// <summary>
         /// Add the avatar to the avatar file. Call SaveAvatarFile(); or SaveAvatarFile(string path); after adding avatars.
         /// </summary>
-        /// <param name="zenviVio">Avatar to save</param>
+        /// <param name="avatar">Avatar to save</param>
         /// <returns>true, if avatar is added successfully</returns>
-        public bool AddAvatarToFile(Automation.Core.CommonFiles.Avatar.Avatar zenviVio)
+        public bool AddAvatarToFile(Automation.Core.CommonFiles.Avatar.Avatar avatar)
         {
             bool isSuccess = false;
-            theAvatarFile.Avatars.Add(zenviVio);
-            avatars.Add(zenviVio.ID);
+            theAvatarFile.Avatars.Add(avatar);
+            avatars.Add(avatar.ID);
             isSuccess = true;
             return isSuccess;
         }
